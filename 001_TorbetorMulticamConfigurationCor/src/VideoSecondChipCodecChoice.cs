@@ -1,0 +1,10 @@
+namespace Torbetor.Multicam.Configuration.CoreLib.Net
+{
+	/// <summary>
+	/// Only member, at 0.
+	/// </summary>
+	public enum VideoSecondChipCodecChoice
+	{
+		Xdcam
+	}
+}

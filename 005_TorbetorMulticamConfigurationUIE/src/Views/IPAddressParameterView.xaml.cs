@@ -1,0 +1,26 @@
+using System.Diagnostics.CodeAnalysis;
+using Torbetor.Multicam.Configuration.UIEngine.Models;
+
+namespace Torbetor.Multicam.Configuration.UIEngine.Views
+{
+    /// <summary>
+    /// Interaction logic for IPAddressParameterView.xaml
+    /// </summary>
+    public partial class IPAddressParameterView
+    {
+        public IPAddressParameterView(IPAddressParameterModel model)
+        {
+            // DataContext is set before InitializeComponent so the XAML bindings see the model
+            // from the start.
+            DataContext = model;
+
+            InitializeComponent();
+        }
+
+        public override void SetNavigationTabIndex(int index)
+        {
+            // The tab index goes on the inner text box.
+            Control.TabIndex = index;
+        }
+    }
+}
