@@ -54,14 +54,16 @@ namespace
 
     typedef std::map<std::string, json> Values;
 
-    std::mutex mutex;
-    std::string version;
-    std::vector<std::string> order;
-    std::map<std::string, Definition> catalogue;
-    std::map<long long, Values> configurations;
+    // Never destroyed: finalizers of the host may still call in while the process exits.
+    std::mutex& mutex = *new std::mutex;
+    std::string& version = *new std::string;
+    std::vector<std::string>& order = *new std::vector<std::string>;
+    std::map<std::string, Definition>& catalogue = *new std::map<std::string, Definition>;
+    std::map<long long, Values>& configurations = *new std::map<long long, Values>;
     long long nextToken = 1;
-    Values hardware;
-    std::set<int> pendingCodes, authorizedCodes;
+    Values& hardware = *new Values;
+    std::set<int>& pendingCodes = *new std::set<int>;
+    std::set<int>& authorizedCodes = *new std::set<int>;
 
     int CategoryFlag(const std::string& name)
     {
@@ -260,9 +262,9 @@ namespace
         {
             throw Failure("DeserializationException", std::string("Invalid configuration: ") + e.what());
         }
-        if (!document.is_object() || !document.contains("Values") || !document["Values"].is_object())
+        if (!document.is_object() || (document.contains("Values") && !document["Values"].is_object()))
         {
-            throw Failure("DeserializationException", "Invalid configuration: no Values");
+            throw Failure("DeserializationException", "Invalid configuration: not a configuration object");
         }
         return document;
     }
@@ -272,9 +274,9 @@ namespace
     // given categories.
     void Apply(Values& target, const std::string& text, bool workflow, int categories)
     {
-        json document = ParseDocument(text);
+        json values = ParseDocument(text).value("Values", json::object());
         Values read = target;
-        for (const auto& item : document["Values"].items())
+        for (const auto& item : values.items())
         {
             auto it = catalogue.find(item.key());
             if (it == catalogue.end() || it->second.state == ReadOnly)
