@@ -79,8 +79,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore
     }
 
     /// <summary>
-    /// The chassis types listed explicitly return false. A100HD_3G and any other or unlisted type
-    /// return true.
+    /// The chassis types listed explicitly return false. Any other type returns true.
     /// </summary>
     private bool AreLongGopClearVideoDisksAvailable()
     {
@@ -88,15 +87,11 @@ namespace Torbetor.Multicam.Configuration.PluginCore
 
       switch (chassisType)
       {
-        case ChassisType.A100HD:
-        case ChassisType.A100SD:
-        case ChassisType.A101SD:
-        case ChassisType.A101HD_SDADV:
-        case ChassisType.A101HD:
-        case ChassisType.A101HD_3G:
+        case ChassisType.Xt26u:
+        case ChassisType.Xt24u:
+        case ChassisType.Xl26u:
           return false;
 
-        case ChassisType.A100HD_3G:
         default:
           return true;
       }

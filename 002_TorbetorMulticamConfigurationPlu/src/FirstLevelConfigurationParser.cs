@@ -5,6 +5,7 @@ using NLog;
 using Truck.Configuration.IPlugin;
 
 using Torbetor.Multicam.Configuration.CoreLib.Net;
+using InvalidConfigurationException = Torbetor.Multicam.Configuration.CoreLib.Net.InvalidConfigurationException;
 
 namespace Torbetor.Multicam.Configuration.PluginCore
 {
@@ -91,11 +92,11 @@ namespace Torbetor.Multicam.Configuration.PluginCore
       {
         // Matching is exact and case-sensitive. "59_94J" maps to a separate standard from "59_94".
         case "50_00":
-          return VideoStandard.Video_50Hz;
+          return VideoStandard.Pal;
         case "59_94":
-          return VideoStandard.Video_59_94Hz;
+          return VideoStandard.Ntsc;
         case "59_94J":
-          return VideoStandard.Video_59_94Hz_J;
+          return VideoStandard.Ntscj;
       }
 
       throw new ArgumentException("Unrecognized VideoStandard value: " + fieldRateString);
@@ -148,13 +149,13 @@ namespace Torbetor.Multicam.Configuration.PluginCore
         // 525i and 625i both map to SD, since the line count is carried by the field rate.
         case "525i":
         case "625i":
-          return VideoMode.SD;
+          return VideoMode.Sd;
         case "720p":
-          return VideoMode.HD720;
+          return VideoMode._720p;
         case "1080i":
-          return VideoMode.HD1080i;
+          return VideoMode._1080i;
         case "1080p":
-          return VideoMode.HD1080p;
+          return VideoMode._1080p;
       }
 
       throw new ArgumentException("Unrecognized Resolution value: " + resolutionString);
@@ -205,17 +206,17 @@ namespace Torbetor.Multicam.Configuration.PluginCore
       switch (intraCodecString)
       {
         case "IMX":
-          return VideoCodecChoice.CODECS_IMX;
+          return VideoCodecChoice.SdImxD10;
         case ("MJPEG_SD"):
-          return VideoCodecChoice.CODECS_MJPEG;
+          return VideoCodecChoice.SdMjpegStandard;
         case "DVCPRO_50":
-          return VideoCodecChoice.CODECS_DVCPRO50;
+          return VideoCodecChoice.Dvcpro50;
         case "MJPEG_TORBETOR_HD":
-          return VideoCodecChoice.CODECS_MJPEG_HD;
+          return VideoCodecChoice.HdMjpegTorbetor;
         case "MJPEG_STANDARD_HD":
-          return VideoCodecChoice.CODECS_MJPEG_HD_STD;
+          return VideoCodecChoice.HdMjpegStandard;
         case "MPEG2_INTRA_HD":
-          return VideoCodecChoice.CODECS_HD_MPEG2;
+          return VideoCodecChoice.HdMpeg2Intra;
         // Each DNxHD group covers several bitrate variants that map to one codec choice, and the
         // bitrate itself is set separately.
         case "AVID_DNXHD_115":
@@ -223,31 +224,31 @@ namespace Torbetor.Multicam.Configuration.PluginCore
         case "AVID_DNXHD_240":
         case "AVID_DNXHD_145":
         case "AVID_DNXHD_290":
-          return VideoCodecChoice.CODECS_DNXHD_8bit;
+          return VideoCodecChoice.AvidDnxhdLt;
         case "AVID_DNXHD_175":
         case "AVID_DNXHD_185":
         case "AVID_DNXHD_365":
         case "AVID_DNXHD_220":
         case "AVID_DNXHD_440":
-          return VideoCodecChoice.CODECS_DNXHD_8b;
+          return VideoCodecChoice.AvidDnxhd;
         case "AVID_DNXHD_175X_10B":
         case "AVID_DNXHD_185X_10B":
         case "AVID_DNXHD_365X_10B":
         case "AVID_DNXHD_220X_10B":
         case "AVID_DNXHD_440X_10B":
-          return VideoCodecChoice.CODECS_DNXHD_10b;
+          return VideoCodecChoice.AvidDnxhd185x220x;
         case "APPLE_PRORES_422_LT":
-          return VideoCodecChoice.CODECS_PRORES_422_LT;
+          return VideoCodecChoice.AppleProResLt;
         case "APPLE_PRORES_422":
-          return VideoCodecChoice.CODECS_PRORES_422;
+          return VideoCodecChoice.AppleProRes;
         case "APPLE_PRORES_422_HQ":
-          return VideoCodecChoice.CODECS_PRORES_422_HQ;
+          return VideoCodecChoice.AppleProResHq;
         case "DVCPRO_HD":
-          return VideoCodecChoice.CODECS_DVCPROHD;
+          return VideoCodecChoice.DvcproHd;
         case "AVC_INTRA_50":
-          return VideoCodecChoice.CODECS_AVC_INTRA_50;
+          return VideoCodecChoice.AvcIntra50;
         case "AVC_INTRA_100":
-          return VideoCodecChoice.CODECS_AVC_INTRA_100;
+          return VideoCodecChoice.AvcIntra100;
       }
 
       throw new ArgumentException("Unrecognized IntraCodec value: " + intraCodecString);
@@ -371,11 +372,11 @@ namespace Torbetor.Multicam.Configuration.PluginCore
       switch (number)
       {
         case 4:
-          return AudioCount.AUDIO_EMBED_4;
+          return AudioCount._4Mono;
         case 8:
-          return AudioCount.AUDIO_EMBED_8;
+          return AudioCount._8Mono;
         case 16:
-          return AudioCount.AUDIO_EMBED_16;
+          return AudioCount._16Mono;
       }
 
       throw new ArgumentException("Unrecognized AudioMonoCount value: " + number);

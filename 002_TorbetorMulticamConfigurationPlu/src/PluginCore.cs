@@ -66,7 +66,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore {
             {
                 if (_configServiceClient == null)
                 {
-                    return XTServerApplicationState.On;
+                    return XTServerApplicationState.Multicam;
                 }
 
                 return _configServiceClient.RunningApplication;
@@ -239,7 +239,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore {
 
         private bool DoesApplyTriggerApplicationStart()
         {
-            if (ApplyTriggersApplicationStart && RunningApplication == XTServerApplicationState.Off )
+            if (ApplyTriggersApplicationStart && RunningApplication == XTServerApplicationState.Mulsetup )
             {
                 return true;
             }
@@ -252,7 +252,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore {
             {
                 return true;
             }
-            if (RunningApplication == XTServerApplicationState.On && IsTargetedConfigLineDifferentFromServerConfigLine())
+            if (RunningApplication == XTServerApplicationState.Multicam && IsTargetedConfigLineDifferentFromServerConfigLine())
             {
                 return true;
             }
@@ -396,7 +396,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore {
             lock (_syncRoot)
             {
                 bool isMulticamOnline = true;
-                if ( IsOnline() && RunningApplication != XTServerApplicationState.On )
+                if ( IsOnline() && RunningApplication != XTServerApplicationState.Multicam )
                 {
                     isMulticamOnline = false;
                 }
@@ -716,7 +716,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore {
             lock (_syncRoot)
             {
                 CoreLib.Net.ParameterCategories.ParameterCategory category = _config.BuildCategoryFlags(pasteOptions);
-                if(category == CoreLib.Net.ParameterCategories.ParameterCategory.None)
+                if(category == 0)
                 {
                     throw new PluginException("No paste option provided!");
                 }

@@ -202,6 +202,7 @@ namespace Torbetor.Multicam.Configuration.Tests
         {
             try
             {
+                _config.InitializeOptionCodes(new OptionCode[0]);
                 Assert.Throws<InvalidConfigurationException>(() => _config.SetParameterValue("/video/codecs/intra/codec", VideoCodecChoice.AvidDnxhd));
 
                 _config.InitializeOptionCodes(new OptionCodes(new[] { (int)OptionCode.CodecDnxhd, 999 }).Codes);
