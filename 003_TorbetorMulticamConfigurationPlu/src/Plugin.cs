@@ -21,8 +21,10 @@ using System.Net;
 using Torbetor.Multicam.Configuration.CoreLib.Net;
 using Torbetor.Multicam.Configuration.CoreLib.Net.Parameters;
 using Torbetor.Multicam.Configuration.PluginUI;
-using Torbetor.Controls.WPF;
 using Newtonsoft.Json;
+using ApplicationRestartRequiredException = Truck.Configuration.IPlugin.ApplicationRestartRequiredException;
+using InvalidConfigurationException = Truck.Configuration.IPlugin.InvalidConfigurationException;
+using UnableToRetrieveConfigurationException = Truck.Configuration.IPlugin.UnableToRetrieveConfigurationException;
 
 namespace Torbetor.Multicam.Configuration.PluginUI
 {
@@ -452,10 +454,10 @@ namespace Torbetor.Multicam.Configuration.PluginUI
                 // method's own 0, 95 and 100 steps.
                 _pluginCore.ApplyConfiguration(restartIfNeeded, progress);
 
-                // Set only when a restart was requested and the server now reports Restarting.
+                // Set only when a restart was requested and the server now reports no application running.
                 // This flag outlives the IsPluginBusy reset in finally, so the host stays busy
                 // until OnRunningApplicationChanged reports the next application state.
-                IsMulticamShuttingDown = restartIfNeeded && RunningApplication == XTServerApplicationState.Restarting;
+                IsMulticamShuttingDown = restartIfNeeded && RunningApplication == XTServerApplicationState.NoApplicationRunning;
                 reporter.ReportProgress(95, "Refreshing configuration lines.");
                 ConfigurationNames = _pluginCore.GetConfigurationLineNames();
 
@@ -958,7 +960,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
             if (parameterID == "/status/disks/video/clearrequest")
             {
                 // "True" when any clear operation other than None is pending, otherwise "False".
-                return (_pluginCore.PendingClearVideoDisksOperation != ClearVideoDisksOperation.None).ToString();
+                return (_pluginCore.PendingClearVideoDisksOperation != ClearVideoDisksOperation.Unknown).ToString();
             }
 
             throw new UnkownParameterException() { Parameter = parameterID };
@@ -1301,14 +1303,14 @@ namespace Torbetor.Multicam.Configuration.PluginUI
         }
 
         /// <summary>
-        /// Any application change ends the shutting-down state. If the new state is NONE or
-        /// Incompatible, waiting takes over. For example, Restarting followed by NONE keeps the
+        /// Any application change ends the shutting-down state. If no application or Mulboot runs,
+        /// waiting takes over. For example, a restart followed by no application keeps the
         /// host busy without a gap; a compatible state releases it.
         /// </summary>
         private void OnRunningApplicationChanged(object sender, RunningXTServerApplicationChangedEventArgs e)
         {
             IsMulticamShuttingDown = false;
-            if (e.NewRunningApplication == XTServerApplicationState.NONE || e.NewRunningApplication == XTServerApplicationState.Incompatible)
+            if (e.NewRunningApplication == XTServerApplicationState.NoApplicationRunning || e.NewRunningApplication == XTServerApplicationState.Mulboot)
             {
                 IsWaitingForCompatibleApplication = true;
             }

@@ -9,7 +9,6 @@ using Torbetor.Multicam.Configuration.CoreLib.Net;
 using Torbetor.Multicam.Configuration.PluginCore;
 using Torbetor.Multicam.Configuration.PluginUI.Themes;
 using Torbetor.Multicam.Configuration.UIEngine.Controls;
-using Torbetor.Multicam.Configuration.UIEngine.Logging;
 using Torbetor.Multicam.Configuration.UIEngine.Models;
 using Truck.Configuration.Plugin.Events;
 

@@ -16,7 +16,7 @@ using Torbetor.Multicam.Configuration.PluginUI.Themes;
 using Torbetor.Multicam.Configuration.UIEngine.Services;
 using System.Windows.Threading;
 using System.Windows.Controls;
-using TORBETOR.Controls.SharedModels;
+using Truck.Configuration.Plugin.Events;
 
 
 
@@ -54,6 +54,29 @@ namespace Torbetor.Multicam.Configuration.PluginUI
 
         }
 
+        #endregion
+
+        #region Events
+        /// <summary>
+        /// The plug-in's own events, for the view
+        /// </summary>
+        public event SwitchedToBasicEventHandler SwitchedToBasicView
+        {
+            add { _plugin.SwitchedToBasicView += value; }
+            remove { _plugin.SwitchedToBasicView -= value; }
+        }
+
+        public event SwitchedToAdvancedViewEventHandler SwitchedToAdvancedView
+        {
+            add { _plugin.SwitchedToAdvancedView += value; }
+            remove { _plugin.SwitchedToAdvancedView -= value; }
+        }
+
+        public event ConfigurationChangedEventHandler ConfigurationChanged
+        {
+            add { _plugin.ConfigurationChanged += value; }
+            remove { _plugin.ConfigurationChanged -= value; }
+        }
         #endregion
 
         #region Public methods
@@ -307,38 +330,38 @@ namespace Torbetor.Multicam.Configuration.PluginUI
         /// </summary>
         public void SetPendingClearVideoDisksWarning(ClearVideoDisksOperation operation)
         {
-            // The flag is set first and cleared only for NoPendingOperation. An operation not
+            // The flag is set first and cleared only for Unknown, no pending operation. An operation not
             // listed here leaves the flag set and keeps the previous warning text.
             IsClearVideoDisksPlanned = true;
 
 
             switch (operation)
             {
-                case ClearVideoDisksOperation.NoPendingOperation:
+                case ClearVideoDisksOperation.Unknown:
                     {
                         IsClearVideoDisksPlanned = false;
                         break;
                     }
 
-                case ClearVideoDisksOperation.ClearEverything:
+                case ClearVideoDisksOperation.Infrastructure:
                     {
                         ClearVideoDisksWarningText = "Clear video disks will be performed at next start";
                         break;
                     }
 
-                case ClearVideoDisksOperation.ClearRecords:
+                case ClearVideoDisksOperation.ClearRecordTrains:
                     {
                         ClearVideoDisksWarningText = "Clear record trains will be performed at next start";
                         break;
                     }
 
-                case ClearVideoDisksOperation.ClearIntra:
+                case ClearVideoDisksOperation.ClearIntraClips:
                     {
                         ClearVideoDisksWarningText = "Clear Intra clips will be performed at next start";
                         break;
                     }
 
-                case ClearVideoDisksOperation.ClearLongGop:
+                case ClearVideoDisksOperation.ClearLongGOPClips:
                     {
                         ClearVideoDisksWarningText = "Clear LongGOP clips will be performed at next start";
                         break;

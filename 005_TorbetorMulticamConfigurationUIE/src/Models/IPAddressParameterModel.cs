@@ -1,4 +1,3 @@
-using Torbetor.Multicam.Configuration.CoreLib.Model;
 using Torbetor.Multicam.Configuration.UIEngine.Converters;
 using Torbetor.Multicam.Configuration.UIEngine.Services;
 using System;

@@ -465,9 +465,9 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
         /// True if the parameter is not in the enabled state
         /// </summary>
         private bool IsParameterDisabled() {
-            // Anything not Enabled, Hidden included, blocks value pushes, refreshes and validation
+            // Anything not Editable, Hidden included, blocks value pushes, refreshes and validation
             // updates.
-            return ParameterMetadata.State != StateType.Enabled;
+            return ParameterMetadata.State != StateType.Editable;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Views
 
 			// Runs after InitializeComponent, which creates ParametersPanel; children stack in
 			// ParameterModels order, none if empty.
-			foreach (var submodel in model.ParameterModels)
+			foreach (EnumParameterModel submodel in model.ParameterModels)
 			{
 				ParametersPanel.Children.Add(new EnumParameterView(submodel));
 			}
