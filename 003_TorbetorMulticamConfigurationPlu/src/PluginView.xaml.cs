@@ -61,6 +61,11 @@ namespace Torbetor.Multicam.Configuration.PluginUI
         {
         }
 
+        private void OnConfigurationLineSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            _pluginViewModel.ConfigurationLineUISelectionChangedCommand.Execute(null);
+        }
+
         /// <summary>
         /// This handler may be raised off the UI thread, so the mode change is queued on the
         /// dispatcher rather than set directly.
