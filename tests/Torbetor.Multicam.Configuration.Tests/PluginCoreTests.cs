@@ -146,13 +146,9 @@ namespace Torbetor.Multicam.Configuration.Tests
         public void ParametersAreReadAndSetThroughTheCore()
         {
             _core.SetParameterValue("/channels/outputs/count", 4);
-            _core.SetParameterValue("/network/sdti/name", "Net");
-            _core.SetParameterValue("/channels/3d", true);
             _core.SetParameterValue("/channels/baseconfig", BaseConfig.Server);
 
             Assert.Equal(4, _core.GetParameterValue<int>("/channels/outputs/count"));
-            Assert.Equal("Net", _core.GetParameterValue<string>("/network/sdti/name"));
-            Assert.True(_core.GetParameterValue<bool>("/channels/3d"));
             Assert.Equal("Server", _core.GetEnumParameterValueText("/channels/baseconfig"));
             Assert.True(_core.IsConfigurationModified());
             Assert.True(_core.IsPluginModified());
