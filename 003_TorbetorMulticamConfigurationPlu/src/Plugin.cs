@@ -454,8 +454,8 @@ namespace Torbetor.Multicam.Configuration.PluginUI
                 // method's own 0, 95 and 100 steps.
                 _pluginCore.ApplyConfiguration(restartIfNeeded, progress);
 
-                // Set only when a restart was requested and the server now reports no application running.
-                // This flag outlives the IsPluginBusy reset in finally, so the host stays busy
+                // Set only when a restart was requested and the server now reports no application
+                // running. This flag outlives the IsPluginBusy reset in finally, so the host stays busy
                 // until OnRunningApplicationChanged reports the next application state.
                 IsMulticamShuttingDown = restartIfNeeded && RunningApplication == XTServerApplicationState.NoApplicationRunning;
                 reporter.ReportProgress(95, "Refreshing configuration lines.");
