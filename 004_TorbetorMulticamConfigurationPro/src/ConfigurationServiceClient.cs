@@ -213,9 +213,11 @@ namespace Torbetor.Multicam.Configuration.Protocol
 				application = _client.RunningApplicationDuringLastCall;
 				locked = _client.ConfigurationLocked;
 				line = _client.LoadedConfigurationLineIndex;
-				applicationChanged = application != RunningApplication;
-				lockChanged = locked != _configurationLocked;
-				lineChanged = line != LoadedConfigurationLine;
+				// The first state read is a change from the unknown state before it.
+				applicationChanged = !_stateRead || application != RunningApplication;
+				lockChanged = !_stateRead || locked != _configurationLocked;
+				lineChanged = !_stateRead || line != LoadedConfigurationLine;
+				_stateRead = true;
 				RunningApplication = application;
 				_configurationLocked = locked;
 				LoadedConfigurationLine = line;
@@ -298,6 +300,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 		private readonly object _stateLock = new object();
 		private CfgWebClient _client;
 		private bool _configurationLocked;
+		private bool _stateRead;
 		private bool _disposed;
 
 		private static Logger _logger = LogManager.GetCurrentClassLogger();

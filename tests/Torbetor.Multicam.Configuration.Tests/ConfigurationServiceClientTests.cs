@@ -214,25 +214,27 @@ namespace Torbetor.Multicam.Configuration.Tests
         [Fact]
         public void PollReportsServerChangesAndConnectionLoss()
         {
-            var client = Connect();
-            client.CommitConfiguration(_config, false);
-            XTServerApplicationState? changedTo = null;
+            var client = Connect("--running", "None");
+            var changes = "";
             bool down = false, up = false;
-            client.RunningApplicationChanged += (sender, e) => changedTo = e.NewRunningApplication;
+            client.RunningApplicationChanged += (sender, e) => changes += e.NewRunningApplication + " ";
             client.ConnectionStatus.ConnectionDown += () => down = true;
             client.ConnectionStatus.ConnectionUp += () => up = true;
+            client.CommitConfiguration(_config, false);
 
             using (var other = new ConfigurationServiceClientFactory().CreateConfigurationServiceClient(IPAddress.Loopback))
             {
                 other.StartMulticam();
             }
-            WaitFor(() => changedTo == XTServerApplicationState.Multicam);
+            // The first state read is reported, once, even when no application runs.
+            WaitFor(() => changes.EndsWith("Multicam "));
+            Assert.Equal("NoApplicationRunning Multicam ", changes);
 
             _server.Dispose();
             WaitFor(() => down);
             _server = StartServer();
             WaitFor(() => up);
-            WaitFor(() => changedTo == XTServerApplicationState.Mulsetup);
+            WaitFor(() => changes.EndsWith("Mulsetup "));
         }
     }
 }
