@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Torbetor.Multicam.Configuration.CoreLib.Net
 {
@@ -14,7 +15,7 @@ namespace Torbetor.Multicam.Configuration.CoreLib.Net
         public string ErrorMessage { get; private set; }
 
         /// <summary>
-        /// FirstInvalidParameter is never set here and stays null.
+        /// FirstInvalidParameter is the first entry of the list, or null when the list is empty or null.
         /// </summary>
         public ConfigurationCheckedEventArgs(bool isValid, string errorMessage, List<string> invalidParameters)
         {
@@ -22,6 +23,7 @@ namespace Torbetor.Multicam.Configuration.CoreLib.Net
             ErrorMessage = errorMessage;
             // The list is stored as given, not copied, and may be null.
             InvalidParameters = invalidParameters;
+            FirstInvalidParameter = invalidParameters?.FirstOrDefault();
         }
     }
 }

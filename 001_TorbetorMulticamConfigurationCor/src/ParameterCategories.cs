@@ -15,8 +15,7 @@ namespace Torbetor.Multicam.Configuration.CoreLib.Net
         public enum ParameterCategory
         {
             /// <summary>
-            /// Each value must stay a distinct single bit, because BuildFlags adds values instead
-            /// of or-ing them.
+            /// Each value must stay a distinct single bit, so that the values can be or-ed.
             /// </summary>
             Server = 16,//0x10
             Channels = 32,//0x20
@@ -49,15 +48,11 @@ namespace Torbetor.Multicam.Configuration.CoreLib.Net
             return allStrings.AsReadOnly();
         }
 
-        /// <summary>
-        /// Sum equals bitwise or only while names are distinct: "Server","Server" gives 32, which
-        /// reads as Channels.
-        /// </summary>
         internal static ParameterCategory BuildFlags(IEnumerable<string> categories)
         {
             // Unknown names count as 0 and are logged, so an empty or all-unknown list gives no
             // flags.
-            var flags = categories.Select( x => ParseFlag(x)).Sum();
+            var flags = categories.Select( x => ParseFlag(x)).Aggregate(0, (a, b) => a | b);
             return (ParameterCategory)flags;
         }
 
