@@ -729,8 +729,8 @@ namespace Torbetor.Multicam.Configuration.PluginUI
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 // The resource name must match the embedded resource exactly. A missing resource
                 // yields a null stream and the call throws, logged as Fatal.
-                Stream fileStream = assembly.GetManifestResourceStream("Torbetor.Multicam.Configuration.PluginUI.Resource.images.xt3_6u_64.png");
-                System.Drawing.Image img = System.Drawing.Image.FromStream(fileStream);
+                using Stream fileStream = assembly.GetManifestResourceStream("Torbetor.Multicam.Configuration.PluginUI.Resource.images.xt3_6u_64.png");
+                using System.Drawing.Image img = System.Drawing.Image.FromStream(fileStream);
                 byte[] icon;
 
                 using (MemoryStream ms = new MemoryStream())
@@ -756,8 +756,8 @@ namespace Torbetor.Multicam.Configuration.PluginUI
             try
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
-                Stream fileStream = assembly.GetManifestResourceStream("Torbetor.Multicam.Configuration.PluginUI.Resource.images.Multicam.ico");
-                Icon icon = new Icon(fileStream);
+                using Stream fileStream = assembly.GetManifestResourceStream("Torbetor.Multicam.Configuration.PluginUI.Resource.images.Multicam.ico");
+                using Icon icon = new Icon(fileStream);
                 byte[] flatIcon;
 
                 using (MemoryStream ms = new MemoryStream())
@@ -1070,7 +1070,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
             try
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
-                StreamReader reader = new StreamReader(assembly.GetManifestResourceStream("Torbetor.Multicam.Configuration.PluginUI.Resource.FirstLevelConfigurationValues.xml"));
+                using StreamReader reader = new StreamReader(assembly.GetManifestResourceStream("Torbetor.Multicam.Configuration.PluginUI.Resource.FirstLevelConfigurationValues.xml"));
                 return reader.ReadToEnd();
             }
             catch (Exception ex)
@@ -1309,7 +1309,6 @@ namespace Torbetor.Multicam.Configuration.PluginUI
         /// </summary>
         private void OnRunningApplicationChanged(object sender, RunningXTServerApplicationChangedEventArgs e)
         {
-            IsMulticamShuttingDown = false;
             if (e.NewRunningApplication == XTServerApplicationState.NoApplicationRunning || e.NewRunningApplication == XTServerApplicationState.Mulboot)
             {
                 IsWaitingForCompatibleApplication = true;
@@ -1318,6 +1317,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
             {
                 IsWaitingForCompatibleApplication = false;
             }
+            IsMulticamShuttingDown = false;
 
             PluginViewModel.UpdateBusyIndication();
         }
