@@ -356,10 +356,12 @@ namespace Torbetor.Multicam.Configuration.Protocol
 			webRequest.Timeout = _HttpWebRequestTimeout;
 			webRequest.ReadWriteTimeout = _HttpWebRequestReadWriteTimeout;
 			webRequest.Method = "POST";
-			webRequest.ContentLength = postData.Length;
+			var postBytes = System.Text.Encoding.UTF8.GetBytes(postData);
+			webRequest.ContentLength = postBytes.Length;
 			webRequest.ContentType = "application/x-www-form-urlencoded";
 			var requestStream = webRequest.GetRequestStream();
-			requestStream.Write(System.Text.Encoding.UTF8.GetBytes(postData), 0, postData.Length);
+			requestStream.Write(postBytes, 0, postBytes.Length);
+			requestStream.Close();
 			return GetCfgWebResponse(webRequest);
 		}
 
@@ -371,7 +373,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 
 				var stream = response.GetResponseStream();
 
-				var reader = new StreamReader(stream);
+				using var reader = new StreamReader(stream);
 
 				var responseString = reader.ReadToEnd();
 

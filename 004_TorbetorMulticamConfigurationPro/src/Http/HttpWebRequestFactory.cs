@@ -32,7 +32,6 @@ namespace Torbetor.Multicam.Configuration.Protocol.Http
         private class HttpWebRequestAdapter : IHttpWebRequest
         {
             private readonly HttpWebRequest _request;
-            private Stream _requestStream;
 
             public HttpWebRequestAdapter(HttpWebRequest request)
             {
@@ -48,17 +47,11 @@ namespace Torbetor.Multicam.Configuration.Protocol.Http
 
             public Stream GetRequestStream()
             {
-                _requestStream = _request.GetRequestStream();
-                return _requestStream;
+                return _request.GetRequestStream();
             }
 
             public IHttpWebResponse GetResponse()
             {
-                // The posted data is complete once the response is asked for.
-                if (_requestStream != null)
-                {
-                    _requestStream.Close();
-                }
                 return new HttpWebResponseAdapter((HttpWebResponse)_request.GetResponse());
             }
         }
