@@ -23,19 +23,21 @@ namespace Torbetor.Multicam.Configuration.Tests
         }
 
         [Fact]
-        public void NetworksChangedIsRaisedOnlyForOtherNames()
+        public void NetworksChangedIsRaisedOnlyForOtherNetworks()
         {
             var service = new NetworksService();
             var changes = 0;
             service.NetworksChanged += (sender, e) => changes++;
 
             service.SetNetworks(new[] { new NetworkConfiguration { Name = "A" }, new NetworkConfiguration { Name = "B" } });
-            service.SetNetworks(new[] { new NetworkConfiguration { Name = "B", SubnetMask = "255.0.0.0" }, new NetworkConfiguration { Name = "A" } });
+            service.SetNetworks(new[] { new NetworkConfiguration { Name = "B" }, new NetworkConfiguration { Name = "A" } });
             Assert.Equal(1, changes);
 
+            service.SetNetworks(new[] { new NetworkConfiguration { Name = "B", SubnetMask = "255.0.0.0" }, new NetworkConfiguration { Name = "A" } });
+            service.SetNetworks(new[] { new NetworkConfiguration { Name = "A" }, new NetworkConfiguration { Name = "A" } });
             service.SetNetworks(new[] { new NetworkConfiguration { Name = "A" }, new NetworkConfiguration { Name = "C" } });
             service.SetNetworks(new NetworkConfiguration[0]);
-            Assert.Equal(3, changes);
+            Assert.Equal(5, changes);
             Assert.Empty(service.Networks);
         }
     }

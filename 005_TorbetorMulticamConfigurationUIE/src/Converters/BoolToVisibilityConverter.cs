@@ -22,7 +22,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Converters {
                     Visibility.Visible :
                     Visibility.Collapsed;
             
-            } catch(InvalidCastException) {
+            } catch(Exception e) when (e is InvalidCastException || e is NullReferenceException) {
                 return Visibility.Collapsed;
             }
         }

@@ -67,8 +67,8 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
             for (int i = 1; i <= ConfigurationConstants.MaxOuputsCount; i++)
             {
                 _labels.Add("/channels/outputs/" + i + "/name", "OUT" + i + " PGM" + i);
-                _labels.Add("/channels/outputs/" + i + "/controllers/main/controller", "IN" + i + " REC" + i);
-                _labels.Add("/channels/outputs/" + i + "/controllers/main/port", "IN" + i + " REC" + i);
+                _labels.Add("/channels/outputs/" + i + "/controllers/main/controller", "OUT" + i + " PGM" + i);
+                _labels.Add("/channels/outputs/" + i + "/controllers/main/port", "OUT" + i + " PGM" + i);
             }
 
             for (int i = 1; i <= ConfigurationConstants.MaxInputsCount; i++)

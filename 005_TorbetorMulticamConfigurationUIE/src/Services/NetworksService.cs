@@ -18,23 +18,24 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Services
         }
 
         /// <summary>
-        /// Compares by count and names only. Order and other fields are ignored, so a preset whose
-        /// mask changes under the same name raises no event. Duplicates can also hide a difference:
-        /// new {A, A} against stored {A, B} counts as equal.
+        /// Compares by count, names, masks and gateways; order is ignored. Each stored network
+        /// matches one new network only, so new {A, A} against stored {A, B} differs.
         /// </summary>
         private bool AreNetworksEqual(IEnumerable<NetworkConfiguration> networks)
         {
             if (networks != null && networks.Count() != _networks.Count) return false;
 
+            var unmatchedNetworks = new List<NetworkConfiguration>(_networks);
             foreach (var network in networks)
             {
                 bool networkExists = false;
 
-                foreach (var existingNetwork in _networks)
+                foreach (var existingNetwork in unmatchedNetworks)
                 {
-                    if (existingNetwork.Name == network.Name)
+                    if (existingNetwork.Name == network.Name && existingNetwork.SubnetMask == network.SubnetMask && existingNetwork.DefaultGateway == network.DefaultGateway)
                     {
                         networkExists = true;
+                        unmatchedNetworks.Remove(existingNetwork);
                         break;
                     }
                 }
