@@ -149,7 +149,7 @@ namespace Torbetor.Multicam.Configuration.CoreLib.Net
                 {
                     // Enum.ToObject accepts any integer, so a native value with no named member
                     // still converts without error.
-                    int intValue = (int)(object)ConfigurationCoreLib.GetIntegerParameterValue(configToken, parameterID);
+                    int intValue = ConfigurationCoreLib.GetIntegerParameterValue(configToken, parameterID);
                     return (T)Enum.ToObject(dataType, intValue);
                 }
 

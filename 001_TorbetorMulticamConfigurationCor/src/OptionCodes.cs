@@ -36,7 +36,7 @@ namespace Torbetor.Multicam.Configuration.CoreLib.Net
                 _logger.Error("Unable to convert code to OptionCode value !!! (value may be missing from OptionCode enum");
                 return;
             }
-            _codes.Add((OptionCode)Enum.ToObject(typeof(OptionCode), code));
+            _codes.Add((OptionCode)code);
         }
     }
 }

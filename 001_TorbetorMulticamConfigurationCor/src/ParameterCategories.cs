@@ -33,10 +33,8 @@ namespace Torbetor.Multicam.Configuration.CoreLib.Net
         {
             get
             {
-                ParameterCategory[] v = (ParameterCategory[])Enum.GetValues(typeof(ParameterCategory));
-                var flags = v.Aggregate((a, b) => a | b);
-
-                return flags;
+                ParameterCategory[] allValues = (ParameterCategory[])Enum.GetValues(typeof(ParameterCategory));
+                return allValues.Aggregate((a, b) => a | b);
             }
         }
 

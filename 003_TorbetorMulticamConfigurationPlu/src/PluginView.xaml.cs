@@ -377,7 +377,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
             var res = new List<string>();
             // This must count up to the same maximum as the other two output ID lists, so that
             // table rows line up by index.
-            for (int i = 1; i <= ConfigurationConstants.MaxOuputsCount; i++)
+            for (int i = 1; i <= ConfigurationConstants.MaxOutputsCount; i++)
                 res.Add($"/channels/outputs/{i}/name");
 
             return res;
@@ -386,7 +386,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
         private List<string> GetChannelsOutputsControllersParameterIds()
         {
             var res = new List<string>();
-            for (int i = 1; i <= ConfigurationConstants.MaxOuputsCount; i++)
+            for (int i = 1; i <= ConfigurationConstants.MaxOutputsCount; i++)
                 res.Add($"/channels/outputs/{i}/controllers/main/controller");
 
             return res;
@@ -395,7 +395,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
         private List<string> GetChannelsOutputsControllersPortParameterIds()
         {
             var res = new List<string>();
-            for (int i = 1; i <= ConfigurationConstants.MaxOuputsCount; i++)
+            for (int i = 1; i <= ConfigurationConstants.MaxOutputsCount; i++)
                 res.Add($"/channels/outputs/{i}/controllers/main/port");
 
             return res;

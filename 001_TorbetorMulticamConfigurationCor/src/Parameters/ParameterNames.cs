@@ -57,9 +57,9 @@ namespace Torbetor.Multicam.Configuration.CoreLib.Net.Parameters
             _names.Add("/network/gbe/connections/lores/count", "Reserved Lo-Res GBE connection count");
             _names.Add("/network/gbe/connections/unreserved/count", "Unreserved GBE connection count");
 
-            // Indexed entries start at 1; with a maximum of 4 this adds "/channels/outputs/1/name"
-            // up to "/channels/outputs/4/name".
-            for (int i = 1; i <= ConfigurationConstants.MaxOuputsCount; i++)
+            // Indexed entries start at 1; with a maximum of 6 this adds "/channels/outputs/1/name"
+            // up to "/channels/outputs/6/name".
+            for (int i = 1; i <= ConfigurationConstants.MaxOutputsCount; i++)
             {
                 _names.Add("/channels/outputs/" + i + "/name", "Output " + i + " name");
                 _names.Add("/channels/outputs/" + i + "/controllers/main/controller", "Output " + i + " main controller");

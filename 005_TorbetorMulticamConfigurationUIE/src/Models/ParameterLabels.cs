@@ -64,7 +64,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
             // Indices are 1-based and include the maximum. For i = 2 this maps
             // "/channels/outputs/2/name" to "OUT2 PGM2". Label texts may repeat; only the paths
             // must be distinct.
-            for (int i = 1; i <= ConfigurationConstants.MaxOuputsCount; i++)
+            for (int i = 1; i <= ConfigurationConstants.MaxOutputsCount; i++)
             {
                 _labels.Add("/channels/outputs/" + i + "/name", "OUT" + i + " PGM" + i);
                 _labels.Add("/channels/outputs/" + i + "/controllers/main/controller", "OUT" + i + " PGM" + i);

@@ -58,7 +58,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
 
             // Keys are 1-based to match the paths, e.g. i = 2 gives "/channels/outputs/2/name"
             // labelled "OUT2 PGM2".
-            for (int i = 1; i <= ConfigurationConstants.MaxOuputsCount; i++)
+            for (int i = 1; i <= ConfigurationConstants.MaxOutputsCount; i++)
             {
                 _names.Add("/channels/outputs/" + i + "/name", "OUT" + i + " PGM" + i);
                 _names.Add("/channels/outputs/" + i + "/controllers/main/controller", "Output " + i + " main controller");
