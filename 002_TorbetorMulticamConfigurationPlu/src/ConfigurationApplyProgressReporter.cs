@@ -25,15 +25,15 @@ namespace Torbetor.Multicam.Configuration.PluginCore
         /// <summary>
         /// Report the progress to the progress interface instance.
         /// </summary>
-        /// <param name="progresPercentage">The percentage of the progression of the configuration applied</param>
+        /// <param name="progressPercentage">The percentage of the progression of the configuration applied</param>
         /// <param name="state">The current step of the configuration applying.</param>
-        public void ReportProgress(int progresPercentage, string state)
+        public void ReportProgress(int progressPercentage, string state)
         {
             // A null progress sink turns every report into a no-op, so callers can report steps
             // without checking whether anyone is listening.
             if (_progress!=null)
             {
-                _progress.Report(new ConfigurationApplyProgressState(progresPercentage, state));
+                _progress.Report(new ConfigurationApplyProgressState(progressPercentage, state));
             }
         }
     }

@@ -191,7 +191,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore
 
       try
       {
-        config.SetParameterValue("/video/codecs/intra/codec", intraCodec);
+        config.SetParameterValue(parameterId, intraCodec);
       }
       catch (InvalidConfigurationException exception)
       {
@@ -207,7 +207,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore
       {
         case "IMX":
           return VideoCodecChoice.SdImxD10;
-        case ("MJPEG_SD"):
+        case "MJPEG_SD":
           return VideoCodecChoice.SdMjpegStandard;
         case "DVCPRO_50":
           return VideoCodecChoice.Dvcpro50;
@@ -289,7 +289,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore
 
       try
       {
-        config.SetParameterValue("/video/codecs/intra/bitrate", intraBitrate);
+        config.SetParameterValue(parameterId, intraBitrate);
       }
       catch (InvalidConfigurationException exception)
       {
@@ -356,7 +356,7 @@ namespace Torbetor.Multicam.Configuration.PluginCore
 
       try
       {
-        config.SetParameterValue("/channels/audio/tracksperchannel", audioCount);
+        config.SetParameterValue(parameterId, audioCount);
       }
       catch(InvalidConfigurationException exception)
       {

@@ -217,8 +217,8 @@ namespace Torbetor.Multicam.Configuration.PluginCore {
 
             progressReporter.ReportProgress(30, "Applying configuration to XT server.");
             var triggerApplicationStart = DoesApplyTriggerApplicationStart();
-            var comitRestart = triggerApplicationStart ? false : restartIfNeeded;
-            CommitConfiguration(comitRestart);
+            var commitRestart = triggerApplicationStart ? false : restartIfNeeded;
+            CommitConfiguration(commitRestart);
 
             progressReporter.ReportProgress(70, "Refreshing configuration from XT server.");
             RefreshConfiguration();
