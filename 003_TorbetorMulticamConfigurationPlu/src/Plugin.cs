@@ -731,17 +731,13 @@ namespace Torbetor.Multicam.Configuration.PluginUI
                 // yields a null stream and the call throws, logged as Fatal.
                 using Stream fileStream = assembly.GetManifestResourceStream("Torbetor.Multicam.Configuration.PluginUI.Resource.images.xt3_6u_64.png");
                 using System.Drawing.Image img = System.Drawing.Image.FromStream(fileStream);
-                byte[] icon;
-
                 using (MemoryStream ms = new MemoryStream())
                 {
                     // The embedded image is decoded and encoded again as PNG, so the host receives
                     // PNG bytes.
                     img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                    icon = ms.ToArray();
+                    return ms.ToArray();
                 }
-
-                return icon;
             }
             catch (Exception ex)
             {
@@ -758,16 +754,12 @@ namespace Torbetor.Multicam.Configuration.PluginUI
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 using Stream fileStream = assembly.GetManifestResourceStream("Torbetor.Multicam.Configuration.PluginUI.Resource.images.Multicam.ico");
                 using Icon icon = new Icon(fileStream);
-                byte[] flatIcon;
-
                 using (MemoryStream ms = new MemoryStream())
                 {
                     // Icon.Save writes the icon in ICO format.
                     icon.Save(ms);
-                    flatIcon = ms.ToArray();
+                    return ms.ToArray();
                 }
-
-                return flatIcon;
             }
             catch (Exception ex)
             {

@@ -189,7 +189,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
             CreateVideoConfigurationView();
             CreateChannelsConfigurationView();
             CreateNetworkConfigurationView();
-            CreateInvisiblaInfrastructureView();
+            CreateInvisibleInfrastructureView();
         }
 
         /// <summary>
@@ -304,31 +304,31 @@ namespace Torbetor.Multicam.Configuration.PluginUI
                 {
                     Title = "Base settings",
                     Content = baseSettings,
-                    Margin = new Thickness(2.0, 7.0, 2.0, 0.0)
+                    Margin = _sectionThickness
                 });
                 channelsStackPanel.Children.Add(new UIEngine.Views.ParameterSectionView
                 {
                     Title = "SLSM settings",
                     Content = slsmrec,
-                    Margin = new Thickness(2.0, 7.0, 2.0, 0.0)
+                    Margin = _sectionThickness
                 });
                 channelsStackPanel.Children.Add(new UIEngine.Views.ParameterSectionView
                 {
                     Title = "Audio settings",
                     Content = audioSettings,
-                    Margin = new Thickness(2.0, 7.0, 2.0, 0.0)
+                    Margin = _sectionThickness
                 });
                 channelsStackPanel.Children.Add(new UIEngine.Views.ParameterSectionView
                 {
                     Title = "Port settings",
                     Content = portsStackPanel,
-                    Margin = new Thickness(2.0, 7.0, 2.0, 0.0)
+                    Margin = _sectionThickness
                 });
                 channelsStackPanel.Children.Add(new UIEngine.Views.ParameterSectionView
                 {
                     Title = "Channel and control settings",
                     Content = channelsStackPanelTable,
-                    Margin = new Thickness(2.0, 7.0, 2.0, 0.0)
+                    Margin = _sectionThickness
                 });
 
                 _configPanel.Children.Add(new UIEngine.Views.ParameterGroupView
@@ -350,8 +350,8 @@ namespace Torbetor.Multicam.Configuration.PluginUI
             var channelsOutputControllers = new EnumParameterArrayModel(_pluginViewModel.UIEngineServices, GetChannelsOutputsControllersParameterIds(), "Main ctrl", "/channels/outputs/count");
             var channelsOutputPorts = new EnumParameterArrayModel(_pluginViewModel.UIEngineServices, GetChannelsOutputsControllersPortParameterIds(), "Port", "/channels/outputs/count");
 
-            var parModels = new List<ParameterArrayModel>() { channelsOutputNames, channelsOutputControllers, channelsOutputPorts };
-            return new UIEngine.Models.ParameterTableModel(parModels);
+            var parameterModels = new List<ParameterArrayModel>() { channelsOutputNames, channelsOutputControllers, channelsOutputPorts };
+            return new UIEngine.Models.ParameterTableModel(parameterModels);
         }
 
         /// <summary>
@@ -364,13 +364,13 @@ namespace Torbetor.Multicam.Configuration.PluginUI
             var channelsInputControllers = new EnumParameterArrayModel(_pluginViewModel.UIEngineServices, GetChannelsInputsControllersParameterIds(), "Main ctrl", "/channels/inputs/count");
             var channelsInputPorts = new EnumParameterArrayModel(_pluginViewModel.UIEngineServices, GetChannelsInputsControllersPortParameterIds(), "Port", "/channels/inputs/count");
 
-            var parModels = new List<ParameterArrayModel>() { channelsInputNames, channelsInputControllers, channelsInputPorts };
-            return new UIEngine.Models.ParameterTableModel(parModels);
+            var parameterModels = new List<ParameterArrayModel>() { channelsInputNames, channelsInputControllers, channelsInputPorts };
+            return new UIEngine.Models.ParameterTableModel(parameterModels);
         }
 
         /// <summary>
-        /// IDs are numbered from 1 up to and including the maximum. With a maximum of 4 this gives
-        /// "/channels/outputs/1/name" through "/channels/outputs/4/name".
+        /// IDs are numbered from 1 up to and including the maximum. With a maximum of 6 this gives
+        /// "/channels/outputs/1/name" through "/channels/outputs/6/name".
         /// </summary>
         private List<string> GetChannelsOutputNameParameterIds()
         {
@@ -455,11 +455,11 @@ namespace Torbetor.Multicam.Configuration.PluginUI
 
             var networkStackPanel = new StackPanel { Orientation = Orientation.Vertical };
 
-            var sdtiDVSP = new UIEngine.Views.DoubleVerticalStackPanel();
-            sdtiDVSP.AddToColumn1(new UIEngine.Views.EnumParameterView(new EnumParameterModel(_pluginViewModel.UIEngineServices, "/network/sdti/speed")));
-            sdtiDVSP.AddToColumn1(new UIEngine.Views.EnumParameterView(new EnumParameterModel(_pluginViewModel.UIEngineServices, "/network/sdti/type")));
-            sdtiDVSP.AddToColumn2(new UIEngine.Views.StringParameterView(new StringParameterModel(_pluginViewModel.UIEngineServices, "/network/sdti/name")));
-            sdtiDVSP.AddToColumn2(new UIEngine.Views.IntegerParameterView(new IntegerParameterModel(_pluginViewModel.UIEngineServices, "/network/sdti/number")));
+            var sdti = new UIEngine.Views.DoubleVerticalStackPanel();
+            sdti.AddToColumn1(new UIEngine.Views.EnumParameterView(new EnumParameterModel(_pluginViewModel.UIEngineServices, "/network/sdti/speed")));
+            sdti.AddToColumn1(new UIEngine.Views.EnumParameterView(new EnumParameterModel(_pluginViewModel.UIEngineServices, "/network/sdti/type")));
+            sdti.AddToColumn2(new UIEngine.Views.StringParameterView(new StringParameterModel(_pluginViewModel.UIEngineServices, "/network/sdti/name")));
+            sdti.AddToColumn2(new UIEngine.Views.IntegerParameterView(new IntegerParameterModel(_pluginViewModel.UIEngineServices, "/network/sdti/number")));
 
             var ipConfigurationStackPanel = new StackPanel { Orientation = Orientation.Vertical };
             ipConfigurationStackPanel.Children.Add(new UIEngine.Views.GigabitIPConfigurationView(_pluginViewModel.UIEngineServices));
@@ -467,7 +467,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
             networkStackPanel.Children.Add(new UIEngine.Views.ParameterSectionView
             {
                 Title = "SDTI",
-                Content = sdtiDVSP,
+                Content = sdti,
                 Margin = _sectionThickness
             });
             networkStackPanel.Children.Add(new UIEngine.Views.ParameterSectionView
@@ -488,7 +488,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
         /// Creates models for parameters that have no visible editor in the basic layout. The panel
         /// built here is never added to _configPanel.
         /// </summary>
-        private void CreateInvisiblaInfrastructureView()
+        private void CreateInvisibleInfrastructureView()
         {
             var invisibleInfrastructureViews = new StackPanel { Orientation = Orientation.Vertical };
             invisibleInfrastructureViews.Children.Add(new UIEngine.Views.EnumParameterView(new EnumParameterModel(_pluginViewModel.UIEngineServices, "/monitoring/j1")));

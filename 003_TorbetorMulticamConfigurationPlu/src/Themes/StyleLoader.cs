@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using System.Text;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
@@ -34,11 +33,11 @@ namespace Torbetor.Multicam.Configuration.PluginUI.Themes
                 StyleModel styleModel = styleConfig.StyleList.FirstOrDefault(x => !string.IsNullOrEmpty(x.ThemeType));
                 if (styleModel != null)
                 {
-                    var temp = string.Format("/TORBETOR.Themes.WPF;component/Themes/{0}.xaml", styleModel.ThemeType);
-                    var res = Application.LoadComponent(new Uri(temp, UriKind.Relative)) as ResourceDictionary;
+                    var themePath = string.Format("/TORBETOR.Themes.WPF;component/Themes/{0}.xaml", styleModel.ThemeType);
+                    var theme = Application.LoadComponent(new Uri(themePath, UriKind.Relative)) as ResourceDictionary;
                     // If the component is not a ResourceDictionary, null is added. The default
                     // theme is used only when an exception is thrown.
-                    Application.Current.Resources.MergedDictionaries.Add(res);
+                    Application.Current.Resources.MergedDictionaries.Add(theme);
                     return true;
                 }
             }
@@ -55,9 +54,8 @@ namespace Torbetor.Multicam.Configuration.PluginUI.Themes
         {
             try
             {
-                var temp = string.Format("/TORBETOR.Themes.WPF;component/Themes/DarkBlue.xaml");
-                var res = Application.LoadComponent(new Uri(temp, UriKind.Relative)) as ResourceDictionary;
-                Application.Current.Resources.MergedDictionaries.Add(res);
+                var theme = Application.LoadComponent(new Uri("/TORBETOR.Themes.WPF;component/Themes/DarkBlue.xaml", UriKind.Relative)) as ResourceDictionary;
+                Application.Current.Resources.MergedDictionaries.Add(theme);
                return true;
             }
             catch (Exception ex)
