@@ -116,15 +116,15 @@ namespace Torbetor.Multicam.Configuration.Protocol
 
 		public abstract OptionCodes GetGrantedOptionCodes();
 
-		public abstract void SetClearClearVideoDisksOperation(ClearVideoDisksOperation clearClipsMode);
+		public abstract void SetClearVideoDisksOperation(ClearVideoDisksOperation clearClipsMode);
 
 		public abstract XTServerApplicationState GetRunningApplication();
 
 		public abstract void StartMulticam(int configurationLine);
 
-		public abstract void SwitchTo(IConfiguration config, int targetdConfigLine);
+		public abstract void SwitchTo(IConfiguration config, int targetedConfigLine);
 
-		public abstract void SwitchFrom(IConfiguration config, int targetdConfigLine);
+		public abstract void SwitchFrom(IConfiguration config, int targetedConfigLine);
 
 		public abstract void CommitLocalConfigurationToCache(IConfiguration config, int targetedConfigLine);
 
@@ -213,9 +213,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 			var url = CreateUrlBase() + CfgWebCommand.GetConfigValuesJS + "?SessionID="
 				+ _sessionID + "&NumLine=" + targetedConfigLine + "&Meta=true&Reset=true&All=true";
 
-			var response = GetCfgWebResponse(url);
-
-			return response;
+			return GetCfgWebResponse(url);
 		}
 
 		protected string GetConfigFromServerCache(int targetedConfigLine)
@@ -223,9 +221,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 			var url = CreateUrlBase() + CfgWebCommand.GetConfigValuesJS + "?SessionID="
 				+ _sessionID + "&NumLine=" + targetedConfigLine + "&Meta=true&Reset=false&All=true";
 
-			var response = GetCfgWebResponse(url);
-
-			return response;
+			return GetCfgWebResponse(url);
 		}
 
 		protected string SetConfig(string serializedConfig, bool restart, int targetedConfigLine)
@@ -238,9 +234,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 						   "&Reboot=" + (restart ? "true" : "false") +
 						   "&Force=true&AckWarning=0&" + serializedConfig;
 
-			var response = GetCfgWebResponse(url, postData);
-
-			return response;
+			return GetCfgWebResponse(url, postData);
 		}
 
 		protected string SetConfigToCache(string serializedConfig, int targetedConfigLine)
@@ -252,9 +246,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 						   "&Commit=false&Save=true&Reboot=false&Force=true" +
 						   "&AckWarning=0&" + serializedConfig;
 
-			var response = GetCfgWebResponse(url, postData);
-
-			return response;
+			return GetCfgWebResponse(url, postData);
 		}
 
 		protected void SetConfigToServerCache(string serializedConfig, int targetedConfigLine)
@@ -274,36 +266,28 @@ namespace Torbetor.Multicam.Configuration.Protocol
 		{
 			var url = CreateUrlBase() + CfgWebCommand.ConfigLinesJS + "?SessionID=" + _sessionID;
 
-			var response = GetCfgWebResponse(url);
-
-			return response;
+			return GetCfgWebResponse(url);
 		}
 
 		protected string GetMulticamInfos()
 		{
 			var url = CreateUrlBase() + CfgWebCommand.MulticamInfoJS + "?SessionID=" + _sessionID;
 
-			var response = GetCfgWebResponse(url);
-
-			return response;
+			return GetCfgWebResponse(url);
 		}
 
 		protected string Dummy()
 		{
 			var url = CreateUrlBase() + CfgWebCommand.DummyJS + "?SessionID=" + _sessionID;
 
-			var response = GetCfgWebResponse(url);
-
-			return response;
+			return GetCfgWebResponse(url);
 		}
 
 		protected string GetOptionCodes()
 		{
 			var url = CreateUrlBase() + CfgWebCommand.OptionCodesJS + "?SessionID=" + _sessionID;
 
-			var response = GetCfgWebResponse(url);
-
-			return response;
+			return GetCfgWebResponse(url);
 		}
 
 		protected string ClearClips(ClearVideoDisksOperation clearClipsMode)
@@ -312,27 +296,21 @@ namespace Torbetor.Multicam.Configuration.Protocol
 			// server expects.
 			var url = CreateUrlBase() + CfgWebCommand.ClearClipsJS + "?SessionID=" + _sessionID + "&ClearVideoDisk=" + (int)clearClipsMode;
 
-			var response = GetCfgWebResponse(url);
-
-			return response;
+			return GetCfgWebResponse(url);
 		}
 
 		protected string LaunchConfig(int configurationLine)
 		{
 			var url = CreateUrlBase() + CfgWebCommand.LaunchConfigJS + "?SessionID=" + _sessionID + "&NumLine=" + configurationLine;
 
-			var response = GetCfgWebResponse(url);
-
-			return response;
+			return GetCfgWebResponse(url);
 		}
 
 		protected string GetHardwareInfo()
 		{
 			var url = CreateUrlBase() + CfgWebCommand.HardwareInfo;
 
-			var response = GetCfgWebResponse(url);
-
-			return response;
+			return GetCfgWebResponse(url);
 		}
 
 		protected string GetCfgWebResponse(string url)
@@ -446,11 +424,10 @@ namespace Torbetor.Multicam.Configuration.Protocol
 
 		protected void HandleCfgWebError(CfgWebResponseErrorDto cfgWebResponseErrorDto)
 		{
-			// Enum.ToObject accepts undefined values, so unknown codes reach the default case.
+			// The cast accepts undefined values, so unknown codes reach the default case.
 			// NoError (0) also reaches it, so every path throws; call this only when Error is
 			// non-null.
-			var err = (CfgWebErrorCode)Enum.ToObject(typeof(CfgWebErrorCode), cfgWebResponseErrorDto.Code);
-			switch (err)
+			switch ((CfgWebErrorCode)cfgWebResponseErrorDto.Code)
 			{
 				case CfgWebErrorCode.InvalidConfiguration:
 					throw new InvalidConfigurationException(cfgWebResponseErrorDto.Msg);

@@ -125,7 +125,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 			return optionCodesDto.GetCodes();
 		}
 
-		public override void SetClearClearVideoDisksOperation(ClearVideoDisksOperation clearClipsMode)
+		public override void SetClearVideoDisksOperation(ClearVideoDisksOperation clearClipsMode)
 		{
 			var response = ClearClips(clearClipsMode);
 			var cfgWebResponse = JsonConvert.DeserializeObject<CfgWebResponseDto>(response);
@@ -164,7 +164,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 		/// Opens a session that stays open until SwitchFrom or Dispose closes it. The config is
 		/// pushed to the server cache only after the 100 ms wait.
 		/// </summary>
-		public override void SwitchTo(IConfiguration config, int targetdConfigLine)
+		public override void SwitchTo(IConfiguration config, int targetedConfigLine)
 		{
 			var localSerializedConfig = config.SerializeToHttpParameters();
 
@@ -172,15 +172,15 @@ namespace Torbetor.Multicam.Configuration.Protocol
 			// Sleep to let XT finish launching Multicam
 			Thread.Sleep(100);
 
-			SetConfigToServerCache(localSerializedConfig, targetdConfigLine);
+			SetConfigToServerCache(localSerializedConfig, targetedConfigLine);
 		}
 
-		public override void SwitchFrom(IConfiguration config, int targetdConfigLine)
+		public override void SwitchFrom(IConfiguration config, int targetedConfigLine)
 		{
 			try
 			{
 				// Pulls the server cache back into config before the session is closed.
-				var serializedConfig = GetConfigFromServerCache(targetdConfigLine);
+				var serializedConfig = GetConfigFromServerCache(targetedConfigLine);
 				config.DeserializeFromJson(serializedConfig);
 
 				// Sleep to let XT finish initializing Multicam

@@ -158,7 +158,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 			return optionCodesDto.GetCodes();
 		}
 
-		public override void SetClearClearVideoDisksOperation(ClearVideoDisksOperation clearClipsMode)
+		public override void SetClearVideoDisksOperation(ClearVideoDisksOperation clearClipsMode)
 		{
 			var response = ExecuteWithinASession(() =>
 			{
@@ -203,12 +203,12 @@ namespace Torbetor.Multicam.Configuration.Protocol
 			return RunningApplicationDuringLastCall;
 		}
 
-		public override void SwitchTo(IConfiguration config, int targetdConfigLine)
+		public override void SwitchTo(IConfiguration config, int targetedConfigLine)
 		{
 			// Nothing to do, this CfgWeb version don't need this specific actions
 		}
 
-		public override void SwitchFrom(IConfiguration config, int targetdConfigLine)
+		public override void SwitchFrom(IConfiguration config, int targetedConfigLine)
 		{
 			// Nothing to do, this CfgWeb version don't need this specific actions
 		}

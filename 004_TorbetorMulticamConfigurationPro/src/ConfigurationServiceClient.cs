@@ -89,7 +89,7 @@ namespace Torbetor.Multicam.Configuration.Protocol
 
 		public void SetClearVideoDisksOperation(ClearVideoDisksOperation clearClipsMode)
 		{
-			Execute(c => c.SetClearClearVideoDisksOperation(clearClipsMode), RequestFailure);
+			Execute(c => c.SetClearVideoDisksOperation(clearClipsMode), RequestFailure);
 		}
 
 		public void StartMulticam()
