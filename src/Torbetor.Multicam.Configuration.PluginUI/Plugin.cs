@@ -618,7 +618,7 @@ namespace Torbetor.Multicam.Configuration.PluginUI
 
         private void ExportVolatileParametersFile(string filePath)
         {
-            var json = JsonConvert.SerializeObject(PluginViewModel.UIEngineServices.VolatileParametersService.VolatileParameterIdentifers);
+            var json = JsonConvert.SerializeObject(PluginViewModel.UIEngineServices.VolatileParametersService.VolatileParameterIdentifiers);
             File.WriteAllText(GetVolatileParametersFilePath(filePath), json);
         }
 

@@ -51,7 +51,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
         /// <summary>
         /// Type of the parameter
         /// </summary>
-        private Type _valuesType { get { return ((EnumParameterMetadata)ParameterMetadata).EnumType; } }
+        private Type ValuesType { get { return ((EnumParameterMetadata)ParameterMetadata).EnumType; } }
 
         protected override string ValidatedPropertyName { get { return "SelectedValue"; } }
         
@@ -79,7 +79,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
                 // runtime, so it is closed by reflection.
                 var method = typeof(IConfiguration).
                                GetMethod("IsParameterModified").
-                               MakeGenericMethod(_valuesType);
+                               MakeGenericMethod(ValuesType);
 
                 var isModified = (bool)method.Invoke(_services.Configuration, new object[] { ParameterIdentifier });
 
@@ -118,7 +118,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
             {
                 var method = typeof (IConfiguration).
                                 GetMethod("SetParameterValue").
-                                MakeGenericMethod(_valuesType);
+                                MakeGenericMethod(ValuesType);
 
                 method.Invoke(_services.Configuration, new object[] { ParameterIdentifier, ParameterValue });
             } catch (System.Reflection.TargetInvocationException e)

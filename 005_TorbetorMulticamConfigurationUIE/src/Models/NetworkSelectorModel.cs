@@ -21,7 +21,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
 
         public NetworkConfiguration SelectedNetwork {
             get {
-                return _selectedNetowrk;
+                return _selectedNetwork;
             }
             set {
                 // Null is ignored, so the selection can never be cleared.
@@ -29,14 +29,14 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
 
                 // SetProperty returns true only when the value differs, so SelectedNetworkChanged
                 // is not raised when the same network is selected again.
-                if (SetProperty<NetworkConfiguration>(ref _selectedNetowrk, value))
+                if (SetProperty<NetworkConfiguration>(ref _selectedNetwork, value))
                 {
-                    SelectedNetworkChanged(this, _selectedNetowrk);
+                    SelectedNetworkChanged(this, _selectedNetwork);
                 }
             }
         }
 
-        private NetworkConfiguration _selectedNetowrk;
+        private NetworkConfiguration _selectedNetwork;
 
         private NetworkConfiguration _defaultNetwork = new NetworkConfiguration()
         {
@@ -44,7 +44,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
             SubnetMask = "",
             DefaultGateway = ""
         };
-        public NetworkConfiguration DefaultNetowrk {
+        public NetworkConfiguration DefaultNetwork {
             get {
                 return _defaultNetwork;
             }

@@ -10,7 +10,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Models
     {
         private string _parameterId;
 
-        public event EventHandler ParameterChanged = new EventHandler((object param0, EventArgs param1) => { });
+        public event EventHandler ParameterChanged = delegate { };
 
         public ParameterObserver(Services.Services services, string parameterId)
         {

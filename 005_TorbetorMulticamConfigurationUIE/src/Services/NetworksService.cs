@@ -60,6 +60,6 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Services
          * @brief sent when the networks have changed.
          * If not equal, Networks will be set to the new networks and the event will be sent.
          * **/
-        public event EventHandler NetworksChanged = new EventHandler((object param0, EventArgs param1) => { });
+        public event EventHandler NetworksChanged = delegate { };
     }
 }

@@ -10,7 +10,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Services
     {
         public bool AreVolatileParametersLocked { get; set; }
 
-        public IReadOnlyCollection<string> VolatileParameterIdentifers
+        public IReadOnlyCollection<string> VolatileParameterIdentifiers
         {
             get
             {
@@ -20,7 +20,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Services
             }
         }
 
-        internal EventHandler<IEnumerable<string>> VolatileParametersEnabled = new EventHandler<IEnumerable<string>>((param0, param1) => { });
+        internal EventHandler<IEnumerable<string>> VolatileParametersEnabled = delegate { };
 
         private object _syncRoot = new object();
         private Dictionary<string, ParameterModel> _volatileParameters;
@@ -35,12 +35,10 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Services
 
         public bool Contains(string parameterId)
         {
-            bool contains;
             lock (_syncRoot)
             {
-                contains = _volatileParameters.ContainsKey(parameterId);
+                return _volatileParameters.ContainsKey(parameterId);
             }
-            return contains;
         }
 
         public void AddParameter(ParameterModel model)
@@ -67,13 +65,13 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Services
 
         public void ResetVolatileParameters(Torbetor.Multicam.Configuration.CoreLib.Net.IConfiguration configuration)
         {
-            var paramIdentifiers = new List<string>();
+            List<string> paramIdentifiers;
             lock (_syncRoot)
             {
                 // Identifiers are copied under the lock and the resets run outside it. Handlers
                 // triggered by a reset can then change the set without breaking the loop or
                 // holding other threads on the lock.
-                paramIdentifiers = _volatileParameters.Select(x => (string)x.Key.Clone()).ToList();
+                paramIdentifiers = _volatileParameters.Keys.ToList();
             }
             foreach (var paramIdentifier in paramIdentifiers)
             {

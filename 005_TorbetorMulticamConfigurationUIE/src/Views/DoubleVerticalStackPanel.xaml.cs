@@ -14,7 +14,7 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Views {
         private System.Windows.GridLength _columnWidth2;
         
         /// <summary>
-        /// Событие уведомления свойства.
+        /// Raised when a column width changes.
         /// </summary>
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged = delegate { };
         

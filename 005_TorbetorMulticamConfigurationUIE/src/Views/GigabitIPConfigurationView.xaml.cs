@@ -94,43 +94,43 @@ namespace Torbetor.Multicam.Configuration.UIEngine.Views
             KeyboardNavigation.SetTabNavigation(Grid, KeyboardNavigationMode.Local);
 
             var ipAddressView1 = new UnlabelledIPAddressParameterView(IPAddress1);
-            var subetMaskView1 = new UnlabelledIPAddressParameterView(SubnetMask1);
+            var subnetMaskView1 = new UnlabelledIPAddressParameterView(SubnetMask1);
             var defaultGatewayView1 = new UnlabelledIPAddressParameterView(DefaultGateway1);
             var ipAddressView2 = new UnlabelledIPAddressParameterView(IPAddress2);
-            var subetMaskView2 = new UnlabelledIPAddressParameterView(SubnetMask2);
+            var subnetMaskView2 = new UnlabelledIPAddressParameterView(SubnetMask2);
             var defaultGatewayView2 = new UnlabelledIPAddressParameterView(DefaultGateway2);
 
             // Port 1 is tabbed top to bottom before port 2. Index 4 is not used here.
             ipAddressView1.SetNavigationTabIndex(1);
-            subetMaskView1.SetNavigationTabIndex(2);
+            subnetMaskView1.SetNavigationTabIndex(2);
             defaultGatewayView1.SetNavigationTabIndex(3);
             ipAddressView2.SetNavigationTabIndex(5);
-            subetMaskView2.SetNavigationTabIndex(6);
+            subnetMaskView2.SetNavigationTabIndex(6);
             defaultGatewayView2.SetNavigationTabIndex(7);
 
             // Rows 2 to 4 hold address, mask and gateway. Rows 0 and 1 get nothing from this code.
             Grid.SetRow(ipAddressView1, 2);
-            Grid.SetRow(subetMaskView1, 3);
+            Grid.SetRow(subnetMaskView1, 3);
             Grid.SetRow(defaultGatewayView1, 4);
             Grid.SetRow(ipAddressView2, 2);
-            Grid.SetRow(subetMaskView2, 3);
+            Grid.SetRow(subnetMaskView2, 3);
             Grid.SetRow(defaultGatewayView2, 4);
 
             // Column 1 is port 1 and column 2 is port 2. The auto-width column 0 gets nothing from
             // this code.
             Grid.SetColumn(ipAddressView1, 1);
-            Grid.SetColumn(subetMaskView1, 1);
+            Grid.SetColumn(subnetMaskView1, 1);
             Grid.SetColumn(defaultGatewayView1, 1);
             Grid.SetColumn(ipAddressView2, 2);
-            Grid.SetColumn(subetMaskView2, 2);
+            Grid.SetColumn(subnetMaskView2, 2);
             Grid.SetColumn(defaultGatewayView2, 2);
 
             Grid.Children.Add(ipAddressView1);
-            Grid.Children.Add(subetMaskView1);
+            Grid.Children.Add(subnetMaskView1);
             Grid.Children.Add(defaultGatewayView1);
             
             Grid.Children.Add(ipAddressView2);
-            Grid.Children.Add(subetMaskView2);
+            Grid.Children.Add(subnetMaskView2);
             Grid.Children.Add(defaultGatewayView2);
 
             // Initial sync of the loaded field values into each picker, because the handlers only
